@@ -2,11 +2,9 @@ using MelveVo.Plugin.Misc.CountdownTimer.Infrastructure.Cache;
 using MelveVo.Plugin.Misc.CountdownTimer.Infrastructure.Licensing;
 using MelveVo.Plugin.Misc.CountdownTimer.Logger;
 using MelveVo.Plugin.Misc.CountdownTimer.Models;
-using MelveVo.Plugin.Misc.CountdownTimer.Services;
 using Microsoft.AspNetCore.Mvc;
 using Nop.Core;
 using Nop.Core.Caching;
-using Nop.Core.Domain.Catalog;
 using Nop.Core.Infrastructure;
 using Nop.Services.Caching;
 using Nop.Services.Catalog;
@@ -31,7 +29,7 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Components
         private readonly IStaticCacheManager _cacheManager;
         private readonly CountdownSettings _settings;
         private bool _showdebuginfo;
-        private ZENDATRALogger _zendatraLogger;
+        private FNSLogger _zendatraLogger;
 
         #endregion
 
@@ -46,7 +44,7 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Components
             _cacheManager = cacheManager;
             _settings = countdownSettings;
             _showdebuginfo = _settings.showDebugInfo;
-            _zendatraLogger = new ZENDATRALogger(_showdebuginfo);
+            _zendatraLogger = new FNSLogger(_showdebuginfo);
         }
         #endregion
 
@@ -76,7 +74,7 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Components
         /// <returns>Path</returns>
         private string GetDefaultFilesPath()
         {
-            return "~/Plugins/FNSCOUNTDOWNTIMER";
+            return "~/Plugins/MelveVo.CountdownTimer";
         }
         /// <summary>
         /// Return paths to files
@@ -175,7 +173,7 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Components
             {
                 return Content("");
             }
-            return View(GetThemeFileStylesPath("CountdownTimer.View"), PrepareCountdownSettings());
+            return View(GetThemeFilePath("Views/CountdownTimer.View.cshtml"), PrepareCountdownSettings());
         }
     }
 }

@@ -20,7 +20,6 @@ using Nop.Web.Framework.Controllers;
 using Nop.Web.Framework.Mvc.Filters;
 using MelveVo.Plugin.Misc.CountdownTimer.Models;
 using MelveVo.Plugin.Misc.CountdownTimer.Logger;
-using Nop.Core.Domain.Customers;
 
 namespace MelveVo.Plugin.Misc.CountdownTimer.Controllers
 {
@@ -352,7 +351,7 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Controllers
                 return File(fileBytes, MimeTypes.ApplicationOctetStream, Path.GetFileName(logFilePath));
             }
 
-            return RedirectToAction("List", "Blog", new { area = AreaNames.Admin });
+            return RedirectToAction("Configure", "CountdownSettings", new { area = AreaNames.Admin });
         }
 
         #endregion

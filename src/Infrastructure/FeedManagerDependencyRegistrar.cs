@@ -3,7 +3,6 @@ using MelveVo.Plugin.Misc.CountdownTimer.Logger;
 using Nop.Core.Configuration;
 using Nop.Core.Infrastructure;
 using Nop.Core.Infrastructure.DependencyManagement;
-using Nop.Web.Framework.Mvc;
 
 namespace MelveVo.Plugin.Misc.CountdownTimer.Infrastructure
 {

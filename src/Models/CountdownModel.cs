@@ -8,7 +8,7 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Models
 
         public int TotalSeconds { get; set; }
 
-        public bool DisplayCountdownCaption { get; set; }
+        public DisplayCountdownValues DisplayCountdownCaption { get; set; }
 
         /// <summary>
         /// The default value is "Countdown to the end of sales".
