@@ -82,7 +82,7 @@ namespace Nop.Services.Configuration
             var settings = (ISettings)Activator.CreateInstance(type);
             foreach (var property in type.GetProperties().Where(p => p.CanWrite))
             {
-                var key = $"{type.Name}.{property.Name}".ToLowerInvariant();
+                var key = GetKey(type, property.Name);
                 if (_settings.TryGetValue((key, storeId), out var value) || _settings.TryGetValue((key, 0), out value))
                     property.SetValue(settings, JsonSerializer.Deserialize(value, property.PropertyType));
             }
@@ -96,7 +96,7 @@ namespace Nop.Services.Configuration
         public void SaveSetting<T>(T settings, int storeId = 0) where T : ISettings, new()
         {
             foreach (var property in typeof(T).GetProperties().Where(p => p.CanWrite))
-                _settings[($"{typeof(T).Name}.{property.Name}".ToLowerInvariant(), storeId)] = JsonSerializer.Serialize(property.GetValue(settings), property.PropertyType);
+                _settings[(GetKey(typeof(T), property.Name), storeId)] = JsonSerializer.Serialize(property.GetValue(settings), property.PropertyType);
         }
 
         /// <summary>
@@ -148,7 +148,12 @@ namespace Nop.Services.Configuration
         /// </summary>
         public string GetSettingKey<TSettings, T>(TSettings settings, Expression<Func<TSettings, T>> keySelector) where TSettings : ISettings, new()
         {
-            return $"{typeof(TSettings).Name}.{((MemberExpression)keySelector.Body).Member.Name}".ToLowerInvariant();
+            return GetKey(typeof(TSettings), ((MemberExpression)keySelector.Body).Member.Name);
+        }
+
+        private static string GetKey(Type type, string propertyName)
+        {
+            return $"{type.Name}.{propertyName}".ToLowerInvariant();
         }
     }
 }

@@ -50,8 +50,9 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Logger
         /// </summary>
         public void ClearLogFile()
         {
-            if (File.Exists(GetLogFilePath()))
-                File.WriteAllText(GetLogFilePath(), "");
+            var logFilePath = GetLogFilePath();
+            if (File.Exists(logFilePath))
+                File.WriteAllText(logFilePath, "");
         }
 
         #endregion
