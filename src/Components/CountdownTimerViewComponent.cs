@@ -84,10 +84,10 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Components
         private string GetThemeFilePath(string file)
         {
             var currentThemeName = EngineContext.Current.Resolve<IThemeContext>().WorkingThemeName;
-            var customerDateTimeFormatCacheKey = EngineContext.Current.Resolve<ICacheKeyService>()
+            var themesPathCacheKey = EngineContext.Current.Resolve<ICacheKeyService>()
           .PrepareKeyForDefaultCache(ModelCacheEventConsumer.THEMES_PATH_CacheKey, currentThemeName, file);
 
-            return _cacheManager.Get(customerDateTimeFormatCacheKey, () =>
+            return _cacheManager.Get(themesPathCacheKey, () =>
             {
                 var fileProvider = EngineContext.Current.Resolve<INopFileProvider>();
                 var path = $"~/Themes/{currentThemeName}/{file}";
@@ -110,9 +110,9 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Components
         private string GetCurrentCSSPath(string cssstyle)
         {
             var currentThemeName = EngineContext.Current.Resolve<IThemeContext>().WorkingThemeName;
-            var customerDateTimeFormatCacheKey = EngineContext.Current.Resolve<ICacheKeyService>()
+            var themesPathCacheKey = EngineContext.Current.Resolve<ICacheKeyService>()
          .PrepareKeyForDefaultCache(ModelCacheEventConsumer.THEMES_PATH_CacheKey, currentThemeName, cssstyle);
-            return _cacheManager.Get(customerDateTimeFormatCacheKey, () =>
+            return _cacheManager.Get(themesPathCacheKey, () =>
             {
                 var fileProvider = EngineContext.Current.Resolve<INopFileProvider>();
                 var path = $"{GetDefaultFilesPath()}/Content/css/{currentThemeName}/{cssstyle}.css";
@@ -154,7 +154,7 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Components
                 BackgroundColor = _settings.BackgroundColor,
                 ColorHeadingText = _settings.ColorHeadingText,
                 ColorCaptionText = _settings.ColorCaptionText,
-                DisplayCountdownCaption = (DisplayCountdownValues)_settings.DisplayCountdownCaption,
+                DisplayCountdownCaption = _settings.DisplayCountdownCaption,
 
             };
             return countdownModel;
