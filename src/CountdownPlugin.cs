@@ -107,9 +107,8 @@ namespace MelveVo.Plugin.Misc.CountdownTimer
         {
             var testData = new TestDataPlugin();
             var install = new InstallLocaleResources("MelveVo.Plugin.Misc.CountdownTimer", fromXml: false);
-            string nameDefaultLangIsua = "MelveVo.Plugin.Misc.CountdownTimer.CountdownSettings.";
 
-            install.UnInstall(nameDefaultLangIsua);
+            install.UnInstall("MelveVo.Plugin.Misc.CountdownTimer.CountdownSettings.");
 
             var settings = EngineContext.Current.Resolve<ISettingService>();
             settings.DeleteSetting<CountdownSettings>();

@@ -91,13 +91,13 @@ namespace MelveVo.Plugin.Misc.CountdownTimer.Logger
         /// <summary>
         /// Deletes every resource, and those whose names start with the prefix
         /// </summary>
-        /// <param name="name">Prefix of further resource names to delete</param>
-        public void UnInstall(string name)
+        /// <param name="prefix">Prefix of further resource names to delete</param>
+        public void UnInstall(string prefix)
         {
             foreach (var resource in _resources)
                 _localizationService.DeletePluginLocaleResource(resource.Key);
 
-            _localizationService.DeletePluginLocaleResources(name);
+            _localizationService.DeletePluginLocaleResources(prefix);
         }
 
         #endregion
